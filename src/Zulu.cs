@@ -6,6 +6,16 @@ using System.Runtime.InteropServices;
 namespace Zulu
 {
     [ComImport]
+    [Guid("12507228-0B01-11D2-B55D-444553540000")]
+    [TypeIdentifier]
+    public interface Zulu
+    {
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        IOutputChannel OpenOutputChannel([In][MarshalAs(UnmanagedType.BStr)] string Name);
+    }
+
+    [ComImport]
     [Guid("12507229-0B01-11D2-B55D-444553540000")]
     [TypeIdentifier]
     public interface IPluginConnector
