@@ -10,8 +10,7 @@ namespace OutputCallbackSinkDllExp
     {
         public void OnOutputChannelEvent(string text)
         {
-            string output = "Text: " + text;
-            System.Windows.Forms.MessageBox.Show(output);
+            System.Windows.Forms.MessageBox.Show("Text: " + text);
             PluginClass.Shutdown();
         }
     }
@@ -52,8 +51,7 @@ namespace OutputCallbackSinkDllExp
         {
             plugin.channel = plugin.connector.Zulu.OpenOutputChannel("OutputCallbackSink");
             plugin.channel.Put("Double-click to close.\r\n");
-            MyCallbackSink callbackSink = new MyCallbackSink();
-            plugin.channel.SetCallbackSink(callbackSink);
+            plugin.channel.SetCallbackSink(new MyCallbackSink());
             return 1;
         }
     }
